@@ -40,7 +40,6 @@ namespace OPCAutomation {
         private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
         
         private void Init() {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint tmp = null;
             // These bytes identify the connection point requested from the container. They must
             // match the outgoing interface that DIOPCGroupsEvent_SinkHelper implements, or Advise
             // registers a sink of the wrong type.
@@ -61,8 +60,7 @@ namespace OPCAutomation {
                         0,
                         0,
                         0});
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref g, out tmp);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(tmp));
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref g, out this.m_ConnectionPoint);
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         
@@ -236,7 +234,6 @@ namespace OPCAutomation {
         private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
         
         private void Init() {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint tmp = null;
             // These bytes identify the connection point requested from the container. They must
             // match the outgoing interface that DIOPCGroupEvent_SinkHelper implements.
             System.Guid g = new System.Guid(new byte[] {
@@ -256,8 +253,7 @@ namespace OPCAutomation {
                         0,
                         0,
                         0});
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref g, out tmp);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(tmp));
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref g, out this.m_ConnectionPoint);
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         
@@ -558,7 +554,6 @@ namespace OPCAutomation {
         private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
         
         private void Init() {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint tmp = null;
             // These bytes identify the connection point requested from the container. They must
             // match the outgoing interface that DIOPCServerEvent_SinkHelper implements.
             System.Guid g = new System.Guid(new byte[] {
@@ -578,8 +573,7 @@ namespace OPCAutomation {
                         0,
                         0,
                         0});
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref g, out tmp);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(tmp));
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref g, out this.m_ConnectionPoint);
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         
