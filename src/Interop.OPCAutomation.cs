@@ -40,26 +40,10 @@ namespace OPCAutomation {
         private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
         
         private void Init() {
-            // These bytes identify the connection point requested from the container. They must
+            // The IID of the connection point requested from the container. It must
             // match the outgoing interface that DIOPCGroupsEvent_SinkHelper implements, or Advise
             // registers a sink of the wrong type.
-            System.Guid g = new System.Guid(new byte[] {
-                        157,
-                        143,
-                        230,
-                        40,
-                        117,
-                        141,
-                        209,
-                        17,
-                        141,
-                        195,
-                        60,
-                        48,
-                        42,
-                        0,
-                        0,
-                        0});
+            System.Guid g = typeof(DIOPCGroupsEvent).GUID;
             this.m_ConnectionPointContainer.FindConnectionPoint(ref g, out this.m_ConnectionPoint);
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
@@ -234,25 +218,9 @@ namespace OPCAutomation {
         private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
         
         private void Init() {
-            // These bytes identify the connection point requested from the container. They must
+            // The IID of the connection point requested from the container. It must
             // match the outgoing interface that DIOPCGroupEvent_SinkHelper implements.
-            System.Guid g = new System.Guid(new byte[] {
-                        151,
-                        143,
-                        230,
-                        40,
-                        117,
-                        141,
-                        209,
-                        17,
-                        141,
-                        195,
-                        60,
-                        48,
-                        42,
-                        0,
-                        0,
-                        0});
+            System.Guid g = typeof(DIOPCGroupEvent).GUID;
             this.m_ConnectionPointContainer.FindConnectionPoint(ref g, out this.m_ConnectionPoint);
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
@@ -554,25 +522,9 @@ namespace OPCAutomation {
         private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
         
         private void Init() {
-            // These bytes identify the connection point requested from the container. They must
+            // The IID of the connection point requested from the container. It must
             // match the outgoing interface that DIOPCServerEvent_SinkHelper implements.
-            System.Guid g = new System.Guid(new byte[] {
-                        147,
-                        143,
-                        230,
-                        40,
-                        117,
-                        141,
-                        209,
-                        17,
-                        141,
-                        195,
-                        60,
-                        48,
-                        42,
-                        0,
-                        0,
-                        0});
+            System.Guid g = typeof(DIOPCServerEvent).GUID;
             this.m_ConnectionPointContainer.FindConnectionPoint(ref g, out this.m_ConnectionPoint);
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
